@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ext = ExtensionMethods;
 
 /// <summary>
 /// Menu controller: routes flicked menu blocks to game modes or store links, drives the screen

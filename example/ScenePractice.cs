@@ -1,0 +1,9 @@
+// Scene 2, the practice (target) mode.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void Practice()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Letter case a localized label is shown in.
+/// </summary>
+public enum LocalizationTextCase
+{
+	None,
+	Upper,
+	Lower
+}

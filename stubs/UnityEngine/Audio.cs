@@ -1,0 +1,22 @@
+// Stand-in for Unity's AudioSource and AudioClip (UnityEngine): no sound, only the playing state.
+namespace UnityEngine
+{
+	public class AudioClip : Object { }
+
+	public class AudioSource : Behaviour
+	{
+		[field: SerializeField] public AudioClip clip { get; set; }
+		[field: SerializeField] public float pitch { get; set; } = 1f;
+		[field: SerializeField] public bool loop { get; set; }
+		[SerializeField] float m_fVolume = 1f;
+		bool m_bPlaying;
+
+		public float volume { get { return m_fVolume; } set { m_fVolume = Mathf.Clamp01(value); } }
+		public bool isPlaying { get { return m_bPlaying; } }
+
+		// As in Unity, a disabled source or one on an inactive object does not start; it plays until stopped.
+		public void Play() { if(enabled && gameObject.activeInHierarchy) m_bPlaying = true; }
+		public void Stop() { m_bPlaying = false; }
+		void OnDisable() { m_bPlaying = false; }
+	}
+}

@@ -1,0 +1,45 @@
+// Stand-in for Unity's Camera (UnityEngine): an orthographic mapping between screen pixels and the world.
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		public bool orthographic = true;
+		public float orthographicSize = 5f, nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public TransparencySortMode transparencySortMode;
+
+		public static Camera main
+		{
+			get
+			{
+				foreach (Object o in FindObjectsOfType(typeof(Camera)))
+				{
+					var c = (Camera)o;
+					if (c.enabled && c.gameObject.activeInHierarchy && c.gameObject.tag == "MainCamera") return c;
+				}
+				return null;
+			}
+		}
+
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+		public Vector3 ScreenToWorldPoint(Vector3 p)
+		{
+			Quaternion q = transform.rotation;
+			return transform.position + q * Vector3.right * ((p.x / Screen.width - 0.5f) * 2 * orthographicSize * aspect)
+				+ q * Vector3.up * ((p.y / Screen.height - 0.5f) * 2 * orthographicSize) + q * Vector3.forward * p.z;
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 w)
+		{
+			Quaternion q = transform.rotation;
+			Vector3 d = w - transform.position;
+			return new Vector3((Vector3.Dot(d, q * Vector3.right) / (2 * orthographicSize * aspect) + 0.5f) * Screen.width,
+				(Vector3.Dot(d, q * Vector3.up) / (2 * orthographicSize) + 0.5f) * Screen.height, Vector3.Dot(d, q * Vector3.forward));
+		}
+
+		public Ray ScreenPointToRay(Vector3 p)
+		{
+			return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), transform.rotation * Vector3.forward);
+		}
+	}
+}
