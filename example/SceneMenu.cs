@@ -76,6 +76,8 @@ public static partial class Scenes
 			mb.Button = b;
 			mb.block_balls = b == MenuButton.eButtons.Practice || b == MenuButton.eButtons.Normal
 				|| b == MenuButton.eButtons.NinjaMode || b == MenuButton.eButtons.AdsCK3;
+			// The CK3 block sits in a holder until a ball frees it.
+			if(b == MenuButton.eButtons.AdsCK3) block.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
 		}
 
 		GameObject label = Make("HintLabel", new Vector3(0, -3, 0), typeof(LocalizationTextMesh));

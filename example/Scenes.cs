@@ -109,12 +109,12 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The launcher at the bottom of the screen (a trigger the finger is raycast against) and the ball
-	/// waiting on it.
+	/// The launcher at the bottom of the screen (a trigger the finger is raycast against, wide enough to stay
+	/// under the finger wherever it has moved) and the ball waiting on it.
 	/// </summary>
 	public static GameObject Launcher(out PilkaNaBlacie pilka)
 	{
-		GameObject launcher = Box("Launcher", new Vector3(0, -4, -5), new Vector3(8, 1, 1));
+		GameObject launcher = Box("Launcher", new Vector3(0, -4, -5), new Vector3(34, 1, 1));
 		launcher.collider.isTrigger = true;
 		GameObject ball = Make("PilkaNaBlacie", new Vector3(0, -4, -5), typeof(Rigidbody), typeof(MeshRenderer));
 		ball.renderer.material = Blank();

@@ -53,14 +53,14 @@ public static class PlayGameServices
 	{
 		if( !Online )
 		{
-			Host.Later( () => GPGManager.RaiseAuthenticationFailed( "no internet connection" ) );
+			Host.Later( () => { Host.Output( "PlayGames: sign-in failed, no internet connection" ); GPGManager.RaiseAuthenticationFailed( "no internet connection" ); } );
 			return;
 		}
 		string id = player.playerId;
-		Host.Later( () => { signedIn = true; GPGManager.RaiseAuthenticationSucceeded( id ); } );
+		Host.Later( () => { signedIn = true; Host.Output( "PlayGames: signed in " + id ); GPGManager.RaiseAuthenticationSucceeded( id ); } );
 	}
 
-	public static void signOut() { signedIn = false; }
+	public static void signOut() { signedIn = false; Host.Output( "PlayGames: signed out" ); }
 
 	public static void showLeaderboard( string leaderboardId, GPGLeaderboardTimeScope scope )
 	{

@@ -282,7 +282,8 @@ namespace UnityEngine
 				foreach (GameObject x in all) foreach (Component c in x.components.ToArray()) Refresh(c);
 				foreach (GameObject x in all) foreach (Component c in x.components.ToArray()) Finish(c);
 				g.transform.SetParentRaw(null);
-				foreach (GameObject x in all) { x.destroyed = true; objects.Remove(x); }
+				foreach (GameObject x in all) x.destroyed = true;
+				objects.RemoveAll(x => x.destroyed);
 			}
 			else if (o is Component c)
 			{
@@ -290,7 +291,7 @@ namespace UnityEngine
 				c.dying = true;
 				Refresh(c);
 				Finish(c);
-				c.go.components.Remove(c);
+				c.go.components.RemoveAll(x => ReferenceEquals(x, c));
 			}
 			else o.destroyed = true;
 		}

@@ -32,7 +32,7 @@ namespace UnityEngine
 
 		internal void SetParentRaw(Transform value)
 		{
-			_parent?.children.Remove(this);
+			_parent?.children.RemoveAll(c => ReferenceEquals(c, this));
 			_parent = value;
 			value?.children.Add(this);
 		}
