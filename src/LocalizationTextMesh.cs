@@ -87,6 +87,7 @@ public class LocalizationTextMesh : MonoBehaviour {
 		if(m_eCurrLanguage != eLanguageID) {
 			m_eCurrLanguage = eLanguageID;
 			
+			UpdateFontAndMaterial(eLanguageID);
 			UpdateText();
 		}
 	}

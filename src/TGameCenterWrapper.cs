@@ -680,10 +680,9 @@ public class TGameCenterWrapper : TSingleton<TGameCenterWrapper>
 		for( int nIndex = 0; nIndex < nNumCompletedAchievements; ++nIndex )
 		{
 			strAchievementId = TemplateValsanix.PlayerPrefsWrapper.GetStringSecure( "Achieve_Complete_id" + nIndex, string.Empty );
-			// Entries are only applied when the key already exists in m_vAchievements. Nothing
-			// adds keys before this runs in Awake, so completed achievements do not reach
-			// m_vAchievements from here.
-			if( strAchievementId != string.Empty && m_vAchievements.ContainsKey( strAchievementId ) )
+			// Completed achievements are restored into m_vAchievements, so they are not awarded
+			// again after a restart.
+			if( strAchievementId != string.Empty )
 			{
 				m_vAchievements[ strAchievementId ] = TemplateValsanix.PlayerPrefsWrapper.GetFloatSecure( "Achieve_Complete_val" + nIndex, 0f );
 			}

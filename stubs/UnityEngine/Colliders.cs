@@ -23,7 +23,8 @@ namespace UnityEngine
 
 		public Bounds bounds { get { Shape s = GetShape(); return new Bounds(s.c, s.e * 2); } }
 
-		internal bool Live { get { return this != null && enabled && gameObject.activeInHierarchy; } }
+		internal bool Live { get { return this != null && enabled && gameObject.activeInHierarchy && HasShape; } }
+		internal virtual bool HasShape { get { return true; } }
 
 		internal abstract Shape GetShape();
 
@@ -73,15 +74,16 @@ namespace UnityEngine
 		internal override Shape GetShape() { return Box(center, size); }
 	}
 
+	// Without a mesh it touches nothing, as in Unity.
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
 
+		internal override bool HasShape { get { return sharedMesh != null; } }
+
 		internal override Shape GetShape()
 		{
-			Mesh m = sharedMesh;
-			if (m == null) { MeshFilter mf = GetComponent<MeshFilter>(); if (mf != null) m = mf.sharedMesh; }
-			Bounds b = m != null ? m.bounds : new Bounds(Vector3.zero, Vector3.zero);
+			Bounds b = sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.zero);
 			return Box(b.center, b.size);
 		}
 	}
