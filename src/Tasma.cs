@@ -9,7 +9,7 @@ public class Tasma : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	// Moves the belt left at a rate scaled by the current belt speed bonus.
-	transform.Translate(Vector3.left*Time.deltaTime*0.01f*GameStatusTA.instance.tasmy_speed);
+	// Moves the belt left one unit a (scaled) second, times the current belt speed bonus.
+	transform.Translate(Vector3.left*Time.deltaTime*GameStatusTA.instance.tasmy_speed);
 	}
 }

@@ -81,9 +81,8 @@ public class TasmaSpawner : MonoBehaviour {
 
 				// The chance is a percentage, e.g. 25 gives a 0.25 roll threshold.
 				if (Random.value<=PrawdopodobienstwoBonusa/100) {
-				// The integer Random.Range excludes the maximum, so the last bonus prefab is never
-				// chosen.
-				spawned=(GameObject)Instantiate(RandomCanPrefabs[Random.Range(0,RandomCanPrefabs.Length-1)],SpawnPoints2.transform.position,q);
+				// The integer Random.Range excludes the maximum, so every bonus prefab can be chosen.
+				spawned=(GameObject)Instantiate(RandomCanPrefabs[Random.Range(0,RandomCanPrefabs.Length)],SpawnPoints2.transform.position,q);
 				} else
 				spawned=(GameObject)Instantiate(NormalCanPrefab,SpawnPoints2.transform.position,q);
 
