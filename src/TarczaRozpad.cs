@@ -79,8 +79,9 @@ public class TarczaRozpad : MonoBehaviour
       }
       else
       {
-        transform.position = new Vector3(-3, -8, 0);
-        rigidbody.velocity = new Vector3(UnityEngine.Random.Range(-1.5f, 2), UnityEngine.Random.Range(12.5f, 12.5f), 0);
+        // Thrown from the right, mirroring the left start (as GameStatusPractice.SpawnBonus does).
+        transform.position = new Vector3(3, -8, 0);
+        rigidbody.velocity = new Vector3(-UnityEngine.Random.Range(1.5f, 2), UnityEngine.Random.Range(12.5f, 12.5f), 0);
       }
     }
   }
