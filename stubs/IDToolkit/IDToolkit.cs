@@ -39,6 +39,4 @@ public class IDToolkit
 	{
 		return singleton.getFilesDir() + "/" + url.Replace( AvatarHost, "" ).Replace( "/", "_" ) + ".png";
 	}
-
-	public static IEnumerable<string> Requested { get { return new List<string>( singleton.requested ); } }
 }

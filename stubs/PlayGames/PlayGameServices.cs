@@ -7,7 +7,6 @@ public static class PlayGameServices
 {
 	static GPGPlayerInfo player;
 	static bool signedIn;
-	static string clientId;
 	// leaderboard id -> player id -> that player's best score
 	static Dictionary<string, Dictionary<string, GPGScore>> boards;
 	// achievement definitions in the order they were added
@@ -23,7 +22,6 @@ public static class PlayGameServices
 	{
 		player = new GPGPlayerInfo { playerId = "g01", name = "Player", avatarUrl = string.Empty };
 		signedIn = false;
-		clientId = null;
 		boards = new Dictionary<string, Dictionary<string, GPGScore>>();
 		achievements = new List<GPGAchievementMetadata>();
 	}
@@ -44,7 +42,6 @@ public static class PlayGameServices
 	// ---------------- the plugin's API (what the game calls) ----------------
 	public static void init( string clientId, bool requestAppStateScope, bool fetchMetadataAfterAuthentication, bool pauseUnityWhileShowingFullScreenViews )
 	{
-		PlayGameServices.clientId = clientId;
 	}
 
 	public static bool isSignedIn() { return signedIn; }
@@ -147,11 +144,6 @@ public static class PlayGameServices
 	}
 
 	// ---------------- host/test side (not the plugin's API) ----------------
-	public static void SetLocalPlayer( string id, string name, string avatarUrl )
-	{
-		player = new GPGPlayerInfo { playerId = id, name = name, avatarUrl = avatarUrl };
-	}
-
 	// Another player's score on a leaderboard (kept if better than that player's earlier one).
 	public static void AddScore( string leaderboardId, GPGScore score )
 	{
@@ -166,8 +158,6 @@ public static class PlayGameServices
 		if( Achievement( id ) == null ) achievements.Add( new GPGAchievementMetadata { achievementId = id, totalSteps = totalSteps } );
 	}
 
-	public static string ClientId { get { return clientId; } }
-
 	// The local player's best submitted score on a leaderboard, or null if none.
 	public static long? SubmittedScore( string leaderboardId )
 	{
@@ -178,6 +168,4 @@ public static class PlayGameServices
 	public static bool IsUnlocked( string achievementId ) { GPGAchievementMetadata a = Achievement( achievementId ); return a != null && a.isUnlocked; }
 
 	public static int CompletedSteps( string achievementId ) { GPGAchievementMetadata a = Achievement( achievementId ); return a != null ? a.completedSteps : 0; }
-
-	public static IEnumerable<string> UnlockedAchievements { get { return achievements.Where( a => a.isUnlocked ).Select( a => a.achievementId ).ToList(); } }
 }

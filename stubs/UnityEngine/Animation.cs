@@ -29,8 +29,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying { get { return m_vStates.Values.Any(s => s.enabled); } }
-
 		// The default clip, else the first known state.
 		public bool Play()
 		{
@@ -47,7 +45,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void Stop() { foreach(AnimationState s in m_vStates.Values) { s.enabled = false; s.time = 0f; } }
 		public void Rewind() { foreach(AnimationState s in m_vStates.Values) s.time = 0f; }
 	}
 }

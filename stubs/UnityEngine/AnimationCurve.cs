@@ -18,7 +18,6 @@ namespace UnityEngine
 	{
 		[SerializeField] Keyframe[] m_aKeys = new Keyframe[0];
 
-		public AnimationCurve() { }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
 		// Copies in and out, as Unity does; kept sorted by time.
@@ -26,8 +25,6 @@ namespace UnityEngine
 			get { return (Keyframe[])m_aKeys.Clone(); }
 			set { m_aKeys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone(); Array.Sort(m_aKeys, (a, b) => a.time.CompareTo(b.time)); }
 		}
-		public int length { get { return m_aKeys.Length; } }
-		public Keyframe this[int i] { get { return m_aKeys[i]; } }
 
 		public float Evaluate(float time)
 		{
@@ -45,17 +42,6 @@ namespace UnityEngine
 			float t = (time - k0.time) / dt, t2 = t * t, t3 = t2 * t;
 			return (2f * t3 - 3f * t2 + 1f) * k0.value + (t3 - 2f * t2 + t) * dt * k0.outTangent
 				+ (-2f * t3 + 3f * t2) * k1.value + (t3 - t2) * dt * k1.inTangent;
-		}
-
-		public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
-		{
-			float s = (v1 - v0) / (t1 - t0);
-			return new AnimationCurve(new Keyframe(t0, v0, 0f, s), new Keyframe(t1, v1, s, 0f));
-		}
-
-		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1)
-		{
-			return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
 		}
 	}
 }

@@ -1,13 +1,9 @@
-// Stand-in for Unity's AudioSource and AudioClip (UnityEngine): no sound, only the playing state.
+// Stand-in for Unity's AudioSource (UnityEngine): no sound, only the playing state.
 namespace UnityEngine
 {
-	public class AudioClip : Object { }
-
 	public class AudioSource : Behaviour
 	{
-		[field: SerializeField] public AudioClip clip { get; set; }
 		[field: SerializeField] public float pitch { get; set; } = 1f;
-		[field: SerializeField] public bool loop { get; set; }
 		[SerializeField] float m_fVolume = 1f;
 		bool m_bPlaying;
 

@@ -3,8 +3,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
-		public float orthographicSize = 5f, nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public float orthographicSize = 5f, nearClipPlane = 0.3f;
 		public TransparencySortMode transparencySortMode;
 
 		public static Camera main

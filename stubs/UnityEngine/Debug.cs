@@ -4,7 +4,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Output(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Host.Output("Warning: " + message); }
 		public static void LogError(object message) { Host.Output("Error: " + message); }
 	}
 }

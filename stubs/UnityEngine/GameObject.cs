@@ -22,7 +22,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 		public Transform transform { get { return tr; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return self; } internal set { self = value; } }
 		public bool activeInHierarchy { get { return self && !dying && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
@@ -63,7 +62,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
 		public Component GetComponentInChildren(Type type)
 		{
@@ -79,8 +77,6 @@ namespace UnityEngine
 			return tr.Subtree().Where(t => includeInactive || t.gameObject.activeInHierarchy)
 				.SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
 		}
-
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{

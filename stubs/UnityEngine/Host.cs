@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static NetworkReachability Reachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static SystemLanguage Language { get; set; } = SystemLanguage.English;
 		public static string PersistentDataPath { get; set; } = defaultData;
-		public static int LoadedScene { get { return Application.loadedLevel; } }
 
 		public static void Output(string line) { Log.Add(line); }
 
@@ -70,8 +69,9 @@ namespace UnityEngine
 		{
 			foreach (TextMesh t in Runtime.FindOfType(typeof(TextMesh), false).ToList())
 			{
+				// A text scaled to nothing (a panel scaled out) is not on screen.
 				Renderer r = t.renderer;
-				if (r == null || r.enabled) yield return t.text;
+				if ((r == null || r.enabled) && t.transform.lossyScale.sqrMagnitude > 0f) yield return t.text;
 			}
 			foreach (string s in Runtime.guiLabels.ToList()) yield return s;
 		}

@@ -20,13 +20,8 @@ namespace UnityEngine
 		}
 		static void Check(int index) { if(index < 0 || index > 15) throw new IndexOutOfRangeException("Invalid matrix index!"); }
 
-		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
-		public static Matrix4x4 identity { get { Matrix4x4 m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; } }
-
 		public Vector4 GetRow(int i) { return new Vector4(this[i, 0], this[i, 1], this[i, 2], this[i, 3]); }
-		public Vector4 GetColumn(int i) { return new Vector4(this[0, i], this[1, i], this[2, i], this[3, i]); }
 		public void SetRow(int i, Vector4 v) { for(int c = 0; c < 4; c++) this[i, c] = v[c]; }
-		public void SetColumn(int i, Vector4 v) { for(int r = 0; r < 4; r++) this[r, i] = v[r]; }
 
 		public Matrix4x4 transpose {
 			get { Matrix4x4 t = new Matrix4x4(); for(int r = 0; r < 4; r++) for(int c = 0; c < 4; c++) t[r, c] = this[c, r]; return t; }
@@ -45,14 +40,6 @@ namespace UnityEngine
 		{
 			return new Vector4(Vector4.Dot(a.GetRow(0), v), Vector4.Dot(a.GetRow(1), v), Vector4.Dot(a.GetRow(2), v), Vector4.Dot(a.GetRow(3), v));
 		}
-
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			Vector4 r = this * new Vector4(p.x, p.y, p.z, 1f);
-			return new Vector3(r.x, r.y, r.z) / r.w;
-		}
-		public Vector3 MultiplyPoint3x4(Vector3 p) { return this * new Vector4(p.x, p.y, p.z, 1f); }
-		public Vector3 MultiplyVector(Vector3 v) { return this * new Vector4(v.x, v.y, v.z, 0f); }
 
 		public override string ToString()
 		{

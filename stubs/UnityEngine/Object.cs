@@ -21,7 +21,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object u ? this == u : o == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-		public int GetInstanceID() { return base.GetHashCode(); }
 
 		public static Object Instantiate(Object original)
 		{

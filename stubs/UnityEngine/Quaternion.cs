@@ -1,4 +1,4 @@
-// Stand-in for Unity's Quaternion (UnityEngine): unit quaternions, Unity's Euler order (Z, then X, then Y).
+// Stand-in for Unity's Quaternion (UnityEngine): unit quaternions.
 using System;
 using System.Globalization;
 
@@ -18,13 +18,6 @@ namespace UnityEngine
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
 		}
 
-		public static Quaternion Euler(float ex, float ey, float ez)
-		{
-			return AngleAxis(ey, Vector3.up) * AngleAxis(ex, Vector3.right) * AngleAxis(ez, Vector3.forward);
-		}
-		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
-
-		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
 		{
 			Vector3 f = forward.normalized;
@@ -60,44 +53,11 @@ namespace UnityEngine
 
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float d = Dot(a, b);
-			if(d < 0f) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
-			float ka = 1f - t, kb = t;
-			if(d < 0.9995f) {
-				double th = Math.Acos(d), sn = Math.Sin(th);
-				ka = (float)(Math.Sin((1 - t) * th) / sn); kb = (float)(Math.Sin(t * th) / sn);
-			}
-			return new Quaternion(a.x * ka + b.x * kb, a.y * ka + b.y * kb, a.z * ka + b.z * kb, a.w * ka + b.w * kb).Normalized();
-		}
-
 		Quaternion Normalized()
 		{
 			float n = (float)Math.Sqrt(Dot(this, this));
 			return n > 0f ? new Quaternion(x / n, y / n, z / n, w / n) : identity;
 		}
-
-		public Vector3 eulerAngles {
-			get {
-				float m02 = 2f * (x * z + w * y), m12 = 2f * (y * z - w * x), m22 = 1f - 2f * (x * x + y * y);
-				float m10 = 2f * (x * y + w * z), m11 = 1f - 2f * (x * x + z * z);
-				float m00 = 1f - 2f * (y * y + z * z), m01 = 2f * (x * y - w * z);
-				float ex = (float)Math.Asin(Mathf.Clamp(-m12, -1f, 1f)), ey, ez;
-				if(Math.Abs(m12) < 0.99999f) {
-					ey = (float)Math.Atan2(m02, m22);
-					ez = (float)Math.Atan2(m10, m11);
-				} else {
-					ey = (float)Math.Atan2(m12 < 0f ? m01 : -m01, m00);
-					ez = 0f;
-				}
-				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-			}
-			set { this = Euler(value); }
-		}
-
-		static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a + 0f; }
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
@@ -115,8 +75,6 @@ namespace UnityEngine
 			return v + t * q.w + Vector3.Cross(u, t);
 		}
 
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }
 		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		[SerializeField] Material m_cMaterial;
 
 		public bool enabled { get { return m_bEnabled; } set { m_bEnabled = value; } }
-		public Material sharedMaterial { get { return m_cMaterial; } set { m_cMaterial = value; } }
 
 		// The first read gives this renderer its own copy of the shared material, as Unity does. The material
 		// records its owner, so a copy of this renderer made by Instantiate makes its own on first read too.
@@ -69,12 +68,10 @@ namespace UnityEngine
 		}
 
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 
 		public Texture GetTexture(string prop) { Texture t; return m_vTextures.TryGetValue(prop, out t) ? t : null; }
 		public void SetTexture(string prop, Texture t) { m_vTextures = With(m_vTextures, prop, t); }
-		public Color GetColor(string prop) { Color c; return m_vColors.TryGetValue(prop, out c) ? c : Color.clear; }
 		public void SetColor(string prop, Color c) { m_vColors = With(m_vColors, prop, c); }
 		public Vector2 GetTextureOffset(string prop) { Vector2 v; return m_vOffsets.TryGetValue(prop, out v) ? v : Vector2.zero; }
 		public void SetTextureOffset(string prop, Vector2 v) { m_vOffsets = With(m_vOffsets, prop, v); }
@@ -125,7 +122,6 @@ namespace UnityEngine
 		public Vector3[] normals { get { return Copy(m_aNormals); } set { m_aNormals = Copy(value); } }
 		public Vector2[] uv { get { return Copy(m_aUV); } set { m_aUV = Copy(value); } }
 		public Color[] colors { get { return Copy(m_aColors); } set { m_aColors = Copy(value); } }
-		public int vertexCount { get { return m_aVertices.Length; } }
 
 		public int subMeshCount {
 			get { return m_aSubMeshes.Length; }
@@ -136,18 +132,12 @@ namespace UnityEngine
 			}
 		}
 
-		// Setting triangles recalculates the bounds, as in Unity.
-		public int[] triangles {
-			get { List<int> all = new List<int>(); foreach(int[] s in m_aSubMeshes) all.AddRange(s); return all.ToArray(); }
-			set { m_aSubMeshes = new[] { Copy(value) }; RecalculateBounds(); }
-		}
 		public void SetTriangles(int[] tris, int submesh)
 		{
 			m_aSubMeshes = (int[][])m_aSubMeshes.Clone();
 			m_aSubMeshes[submesh] = Copy(tris);
 			RecalculateBounds();
 		}
-		public int[] GetTriangles(int submesh) { return Copy(m_aSubMeshes[submesh]); }
 
 		public void Clear()
 		{
@@ -199,10 +189,8 @@ namespace UnityEngine
 		[field: SerializeField] public string text { get; set; } = "";
 		[field: SerializeField] public Font font { get; set; }
 		[field: SerializeField] public float characterSize { get; set; } = 1f;
-		[field: SerializeField] public int fontSize { get; set; }
 		[field: SerializeField] public TextAnchor anchor { get; set; } = TextAnchor.UpperLeft;
 		[field: SerializeField] public bool richText { get; set; } = true;
-		[field: SerializeField] public Color color { get; set; } = Color.white;
 
 		static readonly Regex s_cTags = new Regex(@"</?(b|i|size|color|material|quad)(=[^>]*)?>", RegexOptions.IgnoreCase);
 
@@ -229,10 +217,6 @@ namespace UnityEngine
 		[field: SerializeField] public bool useWorldSpace { get; set; } = true;
 		[field: SerializeField] public Color startColor { get; private set; } = Color.white;
 		[field: SerializeField] public Color endColor { get; private set; } = Color.white;
-
-		public int positionCount { get { return m_aPositions.Length; } }
-		public Vector3 GetPosition(int i) { return m_aPositions[i]; }
-		public void SetVertexCount(int count) { Array.Resize(ref m_aPositions, Math.Max(0, count)); }
 
 		// Out of range is ignored (Unity logs it).
 		public void SetPosition(int i, Vector3 p) { if(i >= 0 && i < m_aPositions.Length) m_aPositions[i] = p; }

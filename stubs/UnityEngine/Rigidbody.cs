@@ -27,10 +27,6 @@ namespace UnityEngine
 		public Vector3 angularVelocity { get { return w; } set { w = value; if (value != Vector3.zero) awake = true; } }
 		public bool isKinematic { get { return kinematic; } set { if (kinematic && !value) awake = true; kinematic = value; } }
 
-		public bool IsSleeping() { return !awake; }
-		public void Sleep() { awake = false; v = w = Vector3.zero; }
-		public void WakeUp() { awake = true; }
-
 		static Vector3 Change(Vector3 f, ForceMode mode, float m)
 		{
 			switch (mode)
