@@ -9,6 +9,8 @@ public static class Device
 {
 	public const float FrameTime = 1f / 60f;
 	static int s_nPrinted;
+	// Between pause and resume the app is in the background: it gets no frames.
+	static bool s_bPaused;
 
 	/// <summary>
 	/// Resets the engine, registers the scenes and loads scene 0, as a player does at launch.
@@ -17,6 +19,7 @@ public static class Device
 	{
 		Host.Reset();
 		s_nPrinted = 0;
+		s_bPaused = false;
 		Host.Language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), language, true);
 		Scenes.Register();
 		Application.LoadLevel(0);
@@ -29,7 +32,7 @@ public static class Device
 		string[] p = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if(p.Length == 0) return string.Empty;
 		switch(p[0]) {
-		case "wait": Host.Run(F(p[1]), FrameTime); break;
+		case "wait": if(!s_bPaused) Host.Run(F(p[1]), FrameTime); break;
 		case "tap": Swipe(F(p[1]), F(p[2]), F(p[1]), F(p[2]), 0f); break;
 		case "swipe": Swipe(F(p[1]), F(p[2]), F(p[3]), F(p[4]), F(p[5])); break;
 		case "key":
@@ -37,8 +40,8 @@ public static class Device
 			Host.KeyDown(key); Host.Frame(FrameTime);
 			Host.KeyUp(key); Host.Frame(FrameTime);
 			break;
-		case "pause": Host.Pause(true); break;
-		case "resume": Host.Pause(false); Host.Frame(FrameTime); break;
+		case "pause": s_bPaused = true; Host.Pause(true); break;
+		case "resume": s_bPaused = false; Host.Pause(false); Host.Frame(FrameTime); break;
 		case "offline": Host.Reachability = NetworkReachability.NotReachable; break;
 		case "online": Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
 		case "screen": break;

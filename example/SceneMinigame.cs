@@ -114,6 +114,15 @@ public static partial class Scenes
 		dsp._BtnRestart = TapButton("BtnRestart", MinigameRestart, "Restart", stage);
 		dsp._BtnBackToMainMenu = TapButton("BtnMenu", MinigameMenu, "Menu", stage);
 
+		// The display along the top, between the stage panel's buttons: points, the word, the multiplier; a new
+		// hi-score below.
+		CanHitDisplay display = Make("CanHitDisplay", Vector3.zero).AddComponent<CanHitDisplay>();
+		display._CanHitManager = manager;
+		display._PointsText = Label("Points", new Vector3(-3.3f, 4.2f, -8), "{0}");
+		display._WordText = Label("Word", new Vector3(0, 4.2f, -8), "<color=yellow>{0}</color>{1}");
+		display._MultiplierText = Label("Multiplier", new Vector3(3.3f, 4.2f, -8), "x{0}");
+		display._HiScoreText = Label("HiScore", new Vector3(0, 3.2f, -8), "New hi-score: {0}");
+
 		Make("DialogManager", Vector3.zero).AddComponent<DialogManager>()._Dialogs = new[] { advert, over, pause, stage };
 
 		PilkaNaBlacie pilka;

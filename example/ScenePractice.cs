@@ -36,9 +36,7 @@ public static partial class Scenes
 		gs.BonusText.transform.parent = gs.BonusZnaczek.transform;
 		gs.BonusZnaczek.SetActive(false);
 
-		gs.GameOver = Host.Prefab("GameOver");
-		gs.GameOver.AddComponent<MeshRenderer>().material = Blank();
-		gs.GameOver.AddComponent<TextMesh>().text = "GAME OVER";
+		gs.GameOver = GameOver();
 
 		// Side walls that keep the balls in play; time up takes them away.
 		gs.BallsBlocker = Make("BallsBlocker", Vector3.zero);

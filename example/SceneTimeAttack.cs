@@ -56,9 +56,7 @@ public static partial class Scenes
 		gs.BonusIcon.AddComponent<Animation>().clip = new AnimationClip { name = "BonusPulse" };
 		gs.BonusText = Label("BonusText", new Vector3(-6, 3.5f, 0), "");
 		gs.BonusText.transform.parent = gs.BonusIcon.transform;
-		gs.GameOver = Host.Prefab("GameOver");
-		gs.GameOver.AddComponent<MeshRenderer>().material = Blank();
-		gs.GameOver.AddComponent<TextMesh>().text = "GAME OVER";
+		gs.GameOver = GameOver();
 		gs.Fader = Visual("Fader", new Vector3(0, 0, -9));
 		gs.ZmienianeSwiatlo = Make("Light", new Vector3(0, 5, 0), typeof(Light)).light;
 		gs.LightBonus2X = Color.green;
@@ -103,10 +101,12 @@ public static partial class Scenes
 		spawner.SpawnPoints2 = Box("SpawnPoints2", TasmaEntry + new Vector3(1, 0.5f, 0), new Vector3(1, 1, 1), typeof(SpawnPoint)).GetComponent<SpawnPoint>();
 		spawner.SpawnPoints2.collider.isTrigger = true;
 
-		Common(gs.TimeText.gameObject, gs.BonusIcon);
-
+		// The launcher and its ball belong to the HUD that time up hides: no throws after the round.
 		PilkaNaBlacie pilka;
-		SwipeControlTA swipe = Launcher(out pilka).AddComponent<SwipeControlTA>();
+		GameObject launcher = Launcher(out pilka);
+		Common(gs.TimeText.gameObject, gs.BonusIcon, launcher, pilka.gameObject);
+
+		SwipeControlTA swipe = launcher.AddComponent<SwipeControlTA>();
 		swipe.KulkaNaBlacie = pilka;
 		swipe.Bullet = BallPrefab();
 		swipe.Converter = Converter();

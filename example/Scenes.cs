@@ -122,6 +122,25 @@ public static partial class Scenes
 		return launcher;
 	}
 
+	/// <summary>
+	/// Screen position (0..1) of the game-over buttons of the practice and time attack modes.
+	/// </summary>
+	public static readonly Vector2 GameOverMenu = new Vector2(0.3f, 0.3f), GameOverAgain = new Vector2(0.7f, 0.3f);
+
+	/// <summary>
+	/// The game-over sign of the practice and time attack modes, with its Menu and Again buttons.
+	/// </summary>
+	public static GameObject GameOver()
+	{
+		GameObject over = Host.Prefab("GameOver");
+		over.AddComponent<MeshRenderer>().material = Blank();
+		over.AddComponent<TextMesh>().text = "GAME OVER";
+		GameOverButtons buttons = over.AddComponent<GameOverButtons>();
+		buttons._BtnMenu = TapButton("BtnMenu", GameOverMenu, "Menu", over);
+		buttons._BtnAgain = TapButton("BtnAgain", GameOverAgain, "Again", over);
+		return over;
+	}
+
 	public static CommonStatus Common(params GameObject[] gui)
 	{
 		CommonStatus cs = Make("CommonStatus", Vector3.zero).AddComponent<CommonStatus>();

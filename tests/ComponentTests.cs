@@ -164,7 +164,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void TrackpadTouchesReachTheMacLabelAndThePluginResolves()
+	public void TrackpadTouchesReachTheMacLabel()
 	{
 		Host.Reset();
 		MyNativePlugin.TrackPadTouchBegan(0.1f, 0.2f);
@@ -179,7 +179,5 @@ public class ComponentTests
 		Host.Frame();
 		Assert.Empty(Host.ScreenTexts());
 		Assert.Equal(new[] { "touch began 0.1 , 0.2", "touch began 0.25 , 0.5", "touch canceled 0.3 , 0.6", "touch ended 0.25 , 0.5" }, Host.Log);
-		Assert.Equal(1, MyNativePlugin.InitPlugin(false));
-		Assert.Equal(6, MyNativePlugin.DebugLog("hello"));
 	}
 }

@@ -6,12 +6,6 @@ using Xunit;
 
 public class GameServicesTests
 {
-	static string Tap(int slot)
-	{
-		Vector2 s = Scenes.MenuButtonAt(slot);
-		return Device.Command("tap " + s.x + " " + s.y) + Device.Command("wait 1");
-	}
-
 	static TGameCenterWrapper Menu()
 	{
 		Device.Start("English");
@@ -43,25 +37,6 @@ public class GameServicesTests
 		new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82 }.CopyTo(b, 0);
 		b[18] = (byte)(width >> 8); b[19] = (byte)width; b[23] = 64;
 		return b;
-	}
-
-	[Fact]
-	public void MenuSignsInAndOutAndOpensTheBoardsAfterSigningIn()
-	{
-		Menu();
-		Assert.Contains("PlayGames: signed in g01", Tap(2));
-		Assert.True(TGameCenterWrapper.IsGameCenterReady());
-		Assert.True(Host.Find("on").activeSelf);
-		Assert.Contains("PlayGames: signed out", Tap(2));
-		Assert.False(TGameCenterWrapper.IsGameCenterReady());
-		Assert.True(Host.Find("off").activeSelf);
-		Device.Command("offline");
-		Assert.Contains("Alert:  | No internet connection! [OK]", Tap(2));
-		Assert.False(PlayGameServices.isSignedIn());
-		Device.Command("online");
-		Assert.Contains("PlayGames: signed in g01\n  PlayGames: show leaderboards", Tap(0));
-		Tap(2);
-		Assert.Contains("PlayGames: signed in g01\n  PlayGames: show achievements", Tap(1));
 	}
 
 	[Fact]

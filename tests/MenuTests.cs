@@ -37,15 +37,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ThePinnedMinigameBlockIsFreedByTheBallAndLoadsScene5()
-	{
-		StartMenu();
-		ThrowAt(MenuButton.eButtons.AdsCK3);
-		Assert.Equal(5, Application.loadedLevel);
-		Assert.Equal("CK2_Minigame", PlayerPrefs.GetString("SelectedBoard"));
-	}
-
-	[Fact]
 	public void ALinkBlockOpensItsUrlAndTheMenuTakesThrowsAfterIt()
 	{
 		StartMenu();

@@ -53,6 +53,12 @@ public class MinigameTests
 		Host.Frame(Device.FrameTime);
 	}
 
+	static string[] Display()
+	{
+		CanHitDisplay d = (CanHitDisplay)Object.FindObjectOfType(typeof(CanHitDisplay));
+		return new[] { d._PointsText.text, d._WordText.text, d._MultiplierText.text };
+	}
+
 	static CharCan[] Unhit() { return Object.FindObjectsOfType(typeof(CharCan)).Cast<CharCan>().Where(c => !c.HitByBall).ToArray(); }
 
 	// The last letter hit with another can on the shelves, to see that one turn into a point can.
@@ -76,14 +82,25 @@ public class MinigameTests
 		Device.Command("swipe 0.8 0.5 0.2 0.5 0.1");
 		Device.Command("wait 1");
 		Assert.Contains("Page 3", Host.ScreenTexts());
-		Assert.Contains("C", Device.Command("tap 0.5 0.3") + Device.Command("wait 1"));
+		Assert.Contains(" | 0 | <color=yellow></color>CAN | x1 | C", Device.Command("tap 0.5 0.3") + Device.Command("wait 1"));
+		// The display: points, the word with the letters hit set apart, the multiplier.
+		Hit(Letter(0));
+		Assert.Equal(new[] { "1", "<color=yellow>C</color>AN", "x1" }, Display());
+		Hit(Letter(1, false));
+		Assert.Equal(new[] { "1", "<color=yellow></color>CAN", "x1" }, Display());
+		CompleteWord();
+		Assert.Equal(new[] { "7", "<color=yellow></color>CAN", "x2" }, Display());
 		Assert.Contains("Paused", Device.Command("pause") + Device.Command("resume"));
 		Device.Command("wait 70");
 		Device.Command("tap 0.5 0.5");
-		string over = Device.Command("wait 61");
+		string over = Device.Command("wait 70");
 		Assert.Contains("Game over", over);
 		Assert.Contains("Game Over", over);
-		Assert.DoesNotContain("Game over", Device.Command("tap 0.5 0.6"));
+		Assert.Contains("New hi-score: 7", over);
+		over = Device.Command("tap 0.5 0.6");
+		Assert.DoesNotContain("Game over", over);
+		Assert.Contains(" | 0 | <color=yellow></color>CAN | x1", over);
+		Assert.DoesNotContain("New hi-score", over);
 		Assert.Contains("[scene 1]", Device.Command("tap 0.1 0.92"));
 	}
 

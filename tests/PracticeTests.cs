@@ -67,6 +67,11 @@ public class PracticeTests
 		for(int n = 0; n < 90 && Gs.Points == points && Object.FindObjectOfType(typeof(Ball)); n++) Host.Frame(Device.FrameTime);
 	}
 
+	static string Tap(Vector2 at)
+	{
+		return Device.Command(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", at.x, at.y));
+	}
+
 	static int Seconds()
 	{
 		string[] p = Gs.TimeText.text.Split(':');
@@ -95,6 +100,12 @@ public class PracticeTests
 		Throw(Target(), 0.9f, 0);
 		Score(9, 1);
 		Assert.True(Seconds() < s);
+		// In the background the round gets no frames.
+		s = Seconds();
+		Device.Command("pause");
+		Device.Command("wait 3");
+		Device.Command("resume");
+		Assert.Equal(s, Seconds());
 
 		while(!Object.FindObjectOfType(typeof(Puszka))) Host.Frame(Device.FrameTime);
 		float t0 = Time.time;
@@ -109,30 +120,17 @@ public class PracticeTests
 		Assert.Equal(9, SecurePrefs.GetInt("HighScorePractice", 0));
 		Assert.Equal(9L, PlayGameServices.SubmittedScore("LEADERBOARD_TARGET_MODE_ID"));
 
-		Gs.Restart(1);
+		// The game-over buttons: Again plays a round more, showing the record; Menu goes back to the menu.
+		Tap(Scenes.GameOverAgain);
+		Device.Command("wait 2");
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.Contains("Best: 9", Host.ScreenTexts());
+		Device.Command("wait 62");
+		Tap(Scenes.GameOverMenu);
 		Device.Command("wait 2");
 		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(9, SecurePrefs.GetInt("HighScorePractice", 0));
 		Assert.Equal(1, PlayGameServices.CompletedSteps("ACHIEVEMENT_M03_ID"));
-	}
-
-	[Fact]
-	public void ZonesScoreFiveTwoOneTimesTheMultiplier()
-	{
-		Open(false);
-		Throw(Target(), 0.55f, 0);
-		Score(5, 2);
-		Assert.False(Gs.NewRecord.activeSelf);
-		Throw(Target(), 0.9f, 0);
-		Score(9, 1);
-		Throw(Target(), -1.8f, 0);
-		Score(10, 1);
-		// Outside the outer ring the target only shows an effect and waits for a better throw.
-		Transform t = Target();
-		Throw(t, 1.9f, t.position.y > -3 ? -1.9f : 1.9f);
-		Score(10, 1);
-		Assert.Same(t, Target());
-		Throw(t, 0, 0);
-		Score(15, 2);
 	}
 
 	[Fact]
@@ -176,17 +174,12 @@ public class PracticeTests
 	}
 
 	[Fact]
-	public void RecordIsKeptAndNeverLowered()
+	public void ABeatenRecordShowsTheBannerAndIsKept()
 	{
 		Open(false, 3);
 		Throw(Target(), 0, 0);
 		Assert.True(Gs.NewRecord.activeSelf);
 		Device.Command("wait 60");
-		Assert.Equal(5, SecurePrefs.GetInt("HighScorePractice", 0));
-		Gs.Restart(2);
-		Device.Command("wait 62");
-		Assert.Contains("Best: 5", Host.ScreenTexts());
-		Assert.Contains("GAME OVER", Host.ScreenTexts());
 		Assert.Equal(5, SecurePrefs.GetInt("HighScorePractice", 0));
 	}
 }

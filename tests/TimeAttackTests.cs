@@ -78,11 +78,15 @@ public class TimeAttackTests
 		Assert.Contains("GAME OVER", shown);
 		Assert.DoesNotContain("0:00", shown);
 		int platforms = Object.FindObjectsOfType(typeof(Tasma)).Length;
+		// The launcher went with the HUD: a throw after time up scores nothing.
+		Throw(Scenes.TasmaEntry.x + 1);
 		Device.Command("wait 5");
 		Assert.Equal(platforms, Object.FindObjectsOfType(typeof(Tasma)).Length);
-		GameStatusTA.instance.Restart(1);
-		Device.Command("wait 1");
-		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(1, GameStatusTA.Points);
+		string sx = Scenes.GameOverAgain.x.ToString(CultureInfo.InvariantCulture), sy = Scenes.GameOverAgain.y.ToString(CultureInfo.InvariantCulture);
+		Device.Command("tap " + sx + " " + sy);
+		Assert.Contains(" | 0 | Best: 1", Device.Command("wait 1"));
+		Assert.Equal(4, Application.loadedLevel);
 	}
 
 	[Fact]
