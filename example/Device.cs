@@ -20,7 +20,8 @@ public static class Device
 		Host.Reset();
 		s_nPrinted = 0;
 		s_bPaused = false;
-		Host.Language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), language, true);
+		// A language the game doesn't name is Unknown to the device.
+		Host.Language = Enum.TryParse(language, true, out SystemLanguage known) ? known : SystemLanguage.Unknown;
 		Scenes.Register();
 		Application.LoadLevel(0);
 		Host.Frame(FrameTime);

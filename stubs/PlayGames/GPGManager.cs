@@ -6,7 +6,7 @@ public static class GPGManager
 {
 	public static event Action<string> authenticationSucceededEvent;
 	public static event Action<string> authenticationFailedEvent;
-	public static event Action<string, Dictionary<string, object>> submitScoreSucceededEvent;
+	public static event Action<string> submitScoreSucceededEvent;
 	public static event Action<string, string> submitScoreFailedEvent;
 	public static event Action<List<GPGScore>> loadScoresSucceededEvent;
 	public static event Action<string, string> loadScoresFailedEvent;
@@ -27,7 +27,7 @@ public static class GPGManager
 
 	internal static void RaiseAuthenticationSucceeded( string playerId ) { authenticationSucceededEvent?.Invoke( playerId ); }
 	internal static void RaiseAuthenticationFailed( string error ) { authenticationFailedEvent?.Invoke( error ); }
-	internal static void RaiseSubmitScoreSucceeded( string id, Dictionary<string, object> data ) { submitScoreSucceededEvent?.Invoke( id, data ); }
+	internal static void RaiseSubmitScoreSucceeded( string id ) { submitScoreSucceededEvent?.Invoke( id ); }
 	internal static void RaiseSubmitScoreFailed( string id, string error ) { submitScoreFailedEvent?.Invoke( id, error ); }
 	internal static void RaiseLoadScoresSucceeded( List<GPGScore> scores ) { loadScoresSucceededEvent?.Invoke( scores ); }
 	internal static void RaiseLoadScoresFailed( string id, string error ) { loadScoresFailedEvent?.Invoke( id, error ); }

@@ -26,7 +26,5 @@ public class GPGAchievementMetadata
 
 public enum GPGLeaderboardTimeScope
 {
-	Today = 1,
-	ThisWeek = 2,
-	AllTime = 3
+	AllTime
 }

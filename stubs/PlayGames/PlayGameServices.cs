@@ -40,7 +40,8 @@ public static class PlayGameServices
 	}
 
 	// ---------------- the plugin's API (what the game calls) ----------------
-	public static void init( string clientId, bool requestAppStateScope, bool fetchMetadataAfterAuthentication, bool pauseUnityWhileShowingFullScreenViews )
+	// The game passes three settings after its client id; the stand-in needs none of them.
+	public static void init( string clientId, bool setting1, bool setting2, bool setting3 )
 	{
 	}
 
@@ -79,16 +80,15 @@ public static class PlayGameServices
 		Host.Output( "PlayGames: submit score " + leaderboardId + " " + score );
 		Dictionary<string, GPGScore> board = Board( leaderboardId );
 		GPGScore best;
-		bool newBest = !board.TryGetValue( player.playerId, out best ) || best.value < score;
-		if( newBest )
+		if( !board.TryGetValue( player.playerId, out best ) || best.value < score )
 		{
 			board[ player.playerId ] = new GPGScore { playerId = player.playerId, displayName = player.name, avatarUrl = player.avatarUrl, value = score };
 		}
-		var data = new Dictionary<string, object> { { "score", score }, { "newBest", newBest } };
-		Host.Later( () => GPGManager.RaiseSubmitScoreSucceeded( leaderboardId, data ) );
+		Host.Later( () => GPGManager.RaiseSubmitScoreSucceeded( leaderboardId ) );
 	}
 
-	public static void loadScoresForLeaderboard( string leaderboardId, GPGLeaderboardTimeScope scope, bool isSocial, bool personalWindow )
+	// Every score on the board, best first, whatever the two switches after the scope say.
+	public static void loadScoresForLeaderboard( string leaderboardId, GPGLeaderboardTimeScope scope, bool switch1, bool switch2 )
 	{
 		if( !signedIn || !Online )
 		{
@@ -106,7 +106,8 @@ public static class PlayGameServices
 		Host.Later( () => GPGManager.RaiseLoadScoresSucceeded( list ) );
 	}
 
-	public static void unlockAchievement( string achievementId, bool showsCompletionNotification )
+	// The flag after the id changes nothing here.
+	public static void unlockAchievement( string achievementId, bool flag )
 	{
 		GPGAchievementMetadata a = Achievement( achievementId );
 		if( !signedIn ) return;
@@ -118,13 +119,13 @@ public static class PlayGameServices
 		Host.Later( () => GPGManager.RaiseUnlockAchievementSucceeded( achievementId, newly ) );
 	}
 
-	public static void incrementAchievement( string achievementId, int numSteps )
+	public static void incrementAchievement( string achievementId, int steps )
 	{
 		GPGAchievementMetadata a = Achievement( achievementId );
 		if( !signedIn ) return;
 		if( a == null ) { Host.Output( "PlayGames: unknown achievement " + achievementId ); return; }
-		Host.Output( "PlayGames: increment achievement " + achievementId + " by " + numSteps );
-		a.completedSteps = System.Math.Min( a.totalSteps, a.completedSteps + numSteps );
+		Host.Output( "PlayGames: increment achievement " + achievementId + " by " + steps );
+		a.completedSteps = System.Math.Min( a.totalSteps, a.completedSteps + steps );
 		bool newly = !a.isUnlocked && a.completedSteps >= a.totalSteps;
 		if( newly ) a.isUnlocked = true;
 		Host.Later( () => GPGManager.RaiseIncrementAchievementSucceeded( achievementId, newly ) );

@@ -8,10 +8,10 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
-		public float speed = 1f, time, length = 1f;
+		public float speed = 1f, time;
 		public bool enabled;
-		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
+		// Every clip here lasts one second, so the fraction played is the time.
+		public float normalizedTime { get { return time; } set { time = value; } }
 	}
 
 	public class Animation : Behaviour
@@ -24,7 +24,7 @@ namespace UnityEngine
 		public AnimationState this[string name] {
 			get {
 				AnimationState s;
-				if(!m_vStates.TryGetValue(name, out s)) m_vStates[name] = s = new AnimationState { name = name };
+				if(!m_vStates.TryGetValue(name, out s)) m_vStates[name] = s = new AnimationState();
 				return s;
 			}
 		}

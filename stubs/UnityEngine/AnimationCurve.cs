@@ -5,12 +5,8 @@ namespace UnityEngine
 {
 	public struct Keyframe
 	{
-		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-		public Keyframe(float time, float value, float inTangent, float outTangent)
-		{
-			this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
-		}
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	[Serializable]
@@ -18,12 +14,11 @@ namespace UnityEngine
 	{
 		[SerializeField] Keyframe[] m_aKeys = new Keyframe[0];
 
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-		// Copies in and out, as Unity does; kept sorted by time.
-		public Keyframe[] keys {
-			get { return (Keyframe[])m_aKeys.Clone(); }
-			set { m_aKeys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone(); Array.Sort(m_aKeys, (a, b) => a.time.CompareTo(b.time)); }
+		// A copy of the keys, sorted by time.
+		public AnimationCurve(params Keyframe[] keys)
+		{
+			m_aKeys = keys == null ? new Keyframe[0] : (Keyframe[])keys.Clone();
+			Array.Sort(m_aKeys, (a, b) => a.time.CompareTo(b.time));
 		}
 
 		public float Evaluate(float time)
@@ -37,11 +32,9 @@ namespace UnityEngine
 			Keyframe k0 = m_aKeys[i], k1 = m_aKeys[i + 1];
 			float dt = k1.time - k0.time;
 			if(dt <= 0f) return k1.value;
-			// An infinite tangent makes a step, as in Unity.
-			if(float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent)) return k0.value;
-			float t = (time - k0.time) / dt, t2 = t * t, t3 = t2 * t;
-			return (2f * t3 - 3f * t2 + 1f) * k0.value + (t3 - 2f * t2 + t) * dt * k0.outTangent
-				+ (-2f * t3 + 3f * t2) * k1.value + (t3 - t2) * dt * k1.inTangent;
+			// Flat at every key: the cubic eases out of one key's value into the next one's.
+			float t = (time - k0.time) / dt;
+			return k0.value + (k1.value - k0.value) * t * t * (3f - 2f * t);
 		}
 	}
 }

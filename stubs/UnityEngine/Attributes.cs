@@ -6,22 +6,23 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
 	public sealed class ContextMenu : Attribute
 	{
-		public readonly string menuItem;
-		public ContextMenu(string itemName) { menuItem = itemName; }
+		internal readonly string item;
+		public ContextMenu(string item) { this.item = item; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1;
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+		// The components AddComponent adds first when the object has none of that type.
+		internal readonly Type[] needed;
+		public RequireComponent(Type type) { needed = new[] { type }; }
+		public RequireComponent(Type first, Type second) { needed = new[] { first, second }; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
-		public AddComponentMenu(string menuName) { }
+		public AddComponentMenu(string path) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -41,14 +41,14 @@ namespace UnityEngine
 			return new Shape { c = transform.TransformPoint(center), e = e };
 		}
 
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		public bool Raycast(Ray ray, out RaycastHit hit, float range)
 		{
-			hitInfo = new RaycastHit();
+			hit = new RaycastHit();
 			if (!Live) return false;
 			Shape s = GetShape();
-			float t; Vector3 n;
-			if (!s.Cast(ray.origin, ray.direction, out t, out n) || t > maxDistance) return false;
-			hitInfo = new RaycastHit { point = ray.GetPoint(t), normal = n, distance = t, collider = this };
+			float t;
+			if (!s.Cast(ray.origin, ray.direction, out t) || t > range) return false;
+			hit = new RaycastHit { point = ray.GetPoint(t) };
 			return true;
 		}
 	}
@@ -144,30 +144,29 @@ namespace UnityEngine
 			return dmin;
 		}
 
-		// Ray from o along unit d: the entry distance and normal; a ray starting inside misses, as in Unity.
-		public bool Cast(Vector3 o, Vector3 d, out float t, out Vector3 n)
+		// Ray from o along unit d: the entry distance; a ray starting inside misses, as in Unity.
+		public bool Cast(Vector3 o, Vector3 d, out float t)
 		{
-			t = 0; n = Vector3.zero;
+			t = 0;
 			if (sphere)
 			{
 				Vector3 oc = o - c; float b = Vector3.Dot(oc, d), cc = Vector3.Dot(oc, oc) - r * r, disc = b * b - cc;
 				if (cc <= 0 || b > 0 || disc < 0) return false;
 				t = -b - (float)Math.Sqrt(disc);
-				n = (o + d * t - c) / r;
 				return true;
 			}
-			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity; int ax = -1;
+			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity; bool entered = false;
 			for (int i = 0; i < 3; i++)
 			{
 				float oi = Get(o, i), di = Get(d, i), lo = Get(c, i) - Get(e, i), hi = Get(c, i) + Get(e, i);
 				if (Math.Abs(di) < 1e-8f) { if (oi < lo || oi > hi) return false; continue; }
 				float t1 = (lo - oi) / di, t2 = (hi - oi) / di;
 				if (t1 > t2) { float tt = t1; t1 = t2; t2 = tt; }
-				if (t1 > tmin) { tmin = t1; ax = i; }
+				if (t1 > tmin) { tmin = t1; entered = true; }
 				if (t2 < tmax) tmax = t2;
 			}
-			if (ax < 0 || tmin < 0 || tmax < tmin) return false;
-			t = tmin; n = Axis(ax, Get(d, ax) > 0 ? -1 : 1);
+			if (!entered || tmin < 0 || tmax < tmin) return false;
+			t = tmin;
 			return true;
 		}
 	}
@@ -175,7 +174,6 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 	}
 
 	// What one side of a collision learns of the other side.
@@ -191,17 +189,14 @@ namespace UnityEngine
 	public struct Ray
 	{
 		Vector3 d;
-		public Vector3 origin { get; set; }
-		public Vector3 direction { get { return d; } set { d = value.normalized; } }
+		public Vector3 origin { get; }
+		public Vector3 direction { get { return d; } }
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; d = direction.normalized; }
 		public Vector3 GetPoint(float distance) { return origin + d * distance; }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
-		public float distance { get; set; }
-		public Collider collider { get; internal set; }
+		public Vector3 point { get; internal set; }
 	}
 }

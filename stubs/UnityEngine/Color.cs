@@ -1,6 +1,5 @@
 // Stand-in for Unity's Color (UnityEngine): an RGBA colour of floats from 0 to 1.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -13,7 +12,7 @@ namespace UnityEngine
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
 		public static Color green { get { return new Color(0, 1, 0, 1); } }
 		public static Color blue { get { return new Color(0, 0, 1, 1); } }
-		public static Color yellow { get { return new Color(1, 0.921568632f, 0.0156862754f, 1); } }
+		public static Color yellow { get { return new Color(1, 1, 0, 1); } }
 
 		public static Color Lerp(Color x, Color y, float t)
 		{
@@ -23,6 +22,5 @@ namespace UnityEngine
 
 		public override bool Equals(object o) { return o is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a); }
 		public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 }

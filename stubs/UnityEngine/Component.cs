@@ -41,7 +41,7 @@ namespace UnityEngine
 		internal bool started;
 
 		public void Invoke(string methodName, float time) { Runtime.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Runtime.AddInvoke(this, methodName, time, repeatRate); }
+		public void InvokeRepeating(string methodName, float time, float interval) { Runtime.AddInvoke(this, methodName, time, interval); }
 		public void CancelInvoke(string methodName) { Runtime.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine); }

@@ -18,6 +18,6 @@ namespace UnityEngine
 	public static class Resources
 	{
 		// Nothing is loaded into memory here, so there is nothing to release.
-		public static void UnloadAsset(Object assetToUnload) { }
+		public static void UnloadAsset(Object asset) { }
 	}
 }

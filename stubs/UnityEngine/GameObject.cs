@@ -12,7 +12,7 @@ namespace UnityEngine
 		bool self = true;
 		readonly Transform tr;
 
-		public GameObject(string name = "GameObject")
+		public GameObject(string name)
 		{
 			this.name = name;
 			tr = new Transform();
@@ -20,7 +20,7 @@ namespace UnityEngine
 			Runtime.Register(this);
 		}
 
-		public string tag = "Untagged";
+		public string tag = "";
 		public Transform transform { get { return tr; } }
 		public bool activeSelf { get { return self; } internal set { self = value; } }
 		public bool activeInHierarchy { get { return self && !dying && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
@@ -52,8 +52,8 @@ namespace UnityEngine
 		{
 			if (type == typeof(Transform)) return tr;
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { rc.m_Type0, rc.m_Type1 })
-					if (need != null && !need.IsAbstract && GetComponent(need) == null) AddComponent(need);
+				foreach (Type need in rc.needed)
+					if (!need.IsAbstract && GetComponent(need) == null) AddComponent(need);
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
 			Runtime.Refresh(c);
@@ -81,17 +81,15 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			if (Runtime.Send(this, methodName, value) == 0 && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+				Debug.LogError("Nothing on " + name + " takes the message " + methodName);
 		}
 
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
 			int n = 0;
-			foreach (Transform t in tr.Subtree()) n += Runtime.Send(t.gameObject, methodName, parameter);
+			foreach (Transform t in tr.Subtree()) n += Runtime.Send(t.gameObject, methodName, null);
 			if (n == 0 && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+				Debug.LogError("Nothing in " + name + " or below takes the message " + methodName);
 		}
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }

@@ -86,7 +86,7 @@ namespace UnityEngine
 		{
 			for (Type t = target.GetType(); t != null; t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.GetCustomAttributes(typeof(ContextMenu), false).Cast<ContextMenu>().Any(c => c.menuItem == item))
+					if (m.GetCustomAttributes(typeof(ContextMenu), false).Cast<ContextMenu>().Any(c => c.item == item))
 					{
 						m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
 						return;

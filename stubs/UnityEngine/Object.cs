@@ -20,17 +20,16 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !Dead(o); }
 		public override bool Equals(object o) { return o is Object u ? this == u : o == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static Object Instantiate(Object original)
 		{
-			if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (Dead(original)) throw new ArgumentException("Instantiate: there is nothing to copy");
 			return Clone(original, null, null);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (Dead(original)) throw new ArgumentException("Instantiate: there is nothing to copy");
 			return Clone(original, position, rotation);
 		}
 

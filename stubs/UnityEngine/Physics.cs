@@ -12,7 +12,7 @@ namespace UnityEngine
 
 		class Entry { public Collider col; public Rigidbody rb; public Shape s; }
 		class Pair { public Collider a, b; public Rigidbody ra, rb; public bool trigger; }
-		struct Enter { public Pair pair; public Vector3 n, p, va, vb; }
+		struct Enter { public Pair pair; public Vector3 p, va, vb; }
 
 		// Unordered pairs of colliders, by reference.
 		sealed class PairKey : IEqualityComparer<(Collider, Collider)>
@@ -55,7 +55,7 @@ namespace UnityEngine
 				var b = (Rigidbody)o;
 				if (b == null || !b.Dynamic || !b.gameObject.activeInHierarchy) continue;
 				bodies.Add(b);
-				if (b.IsAwake) fastest = Math.Max(fastest, (b.velocity + (b.useGravity ? gravity * dt : Vector3.zero)).magnitude);
+				if (b.IsAwake) fastest = Math.Max(fastest, (b.velocity + gravity * dt).magnitude);
 			}
 			int steps = Math.Min(64, Math.Max(1, (int)Math.Ceiling(fastest * dt / MaxMove)));
 			float h = dt / steps;
@@ -83,7 +83,7 @@ namespace UnityEngine
 						if (!now.ContainsKey(key))
 						{
 							var pair = now[key] = touching.TryGetValue(key, out Pair old) ? old : new Pair { a = a.col, b = b.col, ra = a.rb, rb = b.rb, trigger = trig };
-							if (old == null) enters.Add(new Enter { pair = pair, n = n, p = p, va = Vel(a.rb), vb = Vel(b.rb) });
+							if (old == null) enters.Add(new Enter { pair = pair, p = p, va = Vel(a.rb), vb = Vel(b.rb) });
 						}
 						if (!trig && depth > 0) Resolve(a, b, n, depth, cols);
 					}
@@ -106,9 +106,9 @@ namespace UnityEngine
 					continue;
 				}
 				Send(x.a, x.ra, "OnCollisionEnter", new Collision { collider = x.b, rigidbody = x.rb, relativeVelocity = en.vb - en.va,
-					contacts = new[] { new ContactPoint { point = en.p, normal = -en.n } } });
+					contacts = new[] { new ContactPoint { point = en.p } } });
 				Send(x.b, x.rb, "OnCollisionEnter", new Collision { collider = x.a, rigidbody = x.ra, relativeVelocity = en.va - en.vb,
-					contacts = new[] { new ContactPoint { point = en.p, normal = en.n } } });
+					contacts = new[] { new ContactPoint { point = en.p } } });
 			}
 		}
 
@@ -149,7 +149,7 @@ namespace UnityEngine
 
 		static void Push(Entry m, Vector3 delta, List<Entry> cols)
 		{
-			delta = m.rb.Constrain(delta, 0);
+			delta = m.rb.Constrain(delta);
 			m.rb.transform.position += delta;
 			foreach (Entry e in cols) if (ReferenceEquals(e.rb, m.rb)) e.s.c += delta;
 		}

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Quaternion (UnityEngine): unit quaternions.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -77,6 +76,5 @@ namespace UnityEngine
 
 		public override bool Equals(object o) { return o is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }
 		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 }

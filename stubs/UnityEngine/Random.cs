@@ -5,16 +5,10 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static int s_nSeed;
 		static System.Random s_cRandom = new System.Random(0);
 
-		public static int seed {
-			get { return s_nSeed; }
-			set { s_nSeed = value; s_cRandom = new System.Random(value); }
-		}
-
 		// Host.Reset calls this: back to seed 0, so every run draws the same numbers.
-		internal static void Reset() { seed = 0; }
+		internal static void Reset() { s_cRandom = new System.Random(0); }
 
 		// 0 to 1, both ends included.
 		public static float value { get { return (float)(s_cRandom.Next(0, (1 << 24) + 1) / (double)(1 << 24)); } }

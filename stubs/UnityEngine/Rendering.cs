@@ -6,8 +6,8 @@ using System.Text.RegularExpressions;
 namespace UnityEngine
 {
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12 }
-	public enum TransparencySortMode { Default, Perspective, Orthographic }
+	public enum TextureFormat { ARGB32 }
+	public enum TransparencySortMode { Orthographic }
 
 	public class Renderer : Component
 	{
@@ -21,7 +21,7 @@ namespace UnityEngine
 		public Material material {
 			get {
 				if(m_cMaterial == null) m_cMaterial = new Material { owner = this };
-				else if(m_cMaterial.owner != this) m_cMaterial = new Material(m_cMaterial) { name = m_cMaterial.name + " (Instance)", owner = this };
+				else if(m_cMaterial.owner != this) m_cMaterial = new Material(m_cMaterial) { owner = this };
 				return m_cMaterial;
 			}
 			set { m_cMaterial = value; if(value != null) value.owner = this; }
@@ -32,7 +32,7 @@ namespace UnityEngine
 			get { return gameObject.activeInHierarchy ? WorldBounds() : new Bounds(Vector3.zero, Vector3.zero); }
 		}
 
-		internal virtual Bounds WorldBounds()
+		Bounds WorldBounds()
 		{
 			TextMesh tm = GetComponent<TextMesh>();
 			if(tm != null) return tm.WorldBounds();
@@ -88,12 +88,8 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
-		{
-			this.width = width; this.height = height; this.format = format;
-		}
-		public TextureFormat format { get; private set; }
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
 		// Takes the size from a PNG's IHDR chunk; anything else is refused and the texture kept.
 		public bool LoadImage(byte[] data)
@@ -103,7 +99,6 @@ namespace UnityEngine
 			for(int i = 0; i < sig.Length; i++) if(data[i] != sig[i]) return false;
 			width = BigEndian(data, 16);
 			height = BigEndian(data, 20);
-			format = TextureFormat.ARGB32;
 			return true;
 		}
 		static int BigEndian(byte[] d, int i) { return d[i] << 24 | d[i + 1] << 16 | d[i + 2] << 8 | d[i + 3]; }
@@ -156,7 +151,6 @@ namespace UnityEngine
 		internal Mesh CopyFor(MeshFilter filter)
 		{
 			Mesh m = (Mesh)MemberwiseClone();
-			m.name = name + " Instance";
 			m.owner = filter;
 			return m;
 		}
@@ -192,9 +186,9 @@ namespace UnityEngine
 		[field: SerializeField] public TextAnchor anchor { get; set; } = TextAnchor.UpperLeft;
 		[field: SerializeField] public bool richText { get; set; } = true;
 
-		static readonly Regex s_cTags = new Regex(@"</?(b|i|size|color|material|quad)(=[^>]*)?>", RegexOptions.IgnoreCase);
+		static readonly Regex s_cTags = new Regex(@"</?color(=[^>]*)?>", RegexOptions.IgnoreCase);
 
-		// Each character is half a characterSize wide and each line one characterSize high; tags take no room.
+		// Each character is half a characterSize wide and each line one characterSize high; colour tags take no room.
 		internal Bounds WorldBounds()
 		{
 			string s = text ?? "";
@@ -211,30 +205,16 @@ namespace UnityEngine
 		}
 	}
 
+	// Draws nothing, so where the line runs and its colours are not kept.
 	public class LineRenderer : Renderer
 	{
-		[SerializeField] Vector3[] m_aPositions = { Vector3.zero, Vector3.forward };
-		[field: SerializeField] public bool useWorldSpace { get; set; } = true;
-		[field: SerializeField] public Color startColor { get; private set; } = Color.white;
-		[field: SerializeField] public Color endColor { get; private set; } = Color.white;
-
-		// Out of range is ignored (Unity logs it).
-		public void SetPosition(int i, Vector3 p) { if(i >= 0 && i < m_aPositions.Length) m_aPositions[i] = p; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-
-		internal override Bounds WorldBounds()
-		{
-			if(m_aPositions.Length == 0) return new Bounds(transform.position, Vector3.zero);
-			Bounds b = new Bounds(World(m_aPositions[0]), Vector3.zero);
-			foreach(Vector3 p in m_aPositions) b.Encapsulate(World(p));
-			return b;
-		}
-		Vector3 World(Vector3 p) { return useWorldSpace ? p : transform.TransformPoint(p); }
+		public void SetPosition(int index, Vector3 position) { }
+		public void SetColors(Color start, Color end) { }
 	}
 
 	public class GUITexture : Behaviour
 	{
 		[field: SerializeField] public Texture texture { get; set; }
-		[field: SerializeField] public Color color { get; set; } = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+		[field: SerializeField] public Color color { get; set; }
 	}
 }

@@ -205,7 +205,7 @@ namespace UnityEngine
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
 				if (i.rate > 0) i.at += i.rate; else invokes.Remove(i);
 				if (!Call(i.owner, i.method))
-					Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
+					Debug.LogError("Invoke: " + i.owner.GetType().Name + " has no method " + i.method);
 			}
 		}
 

@@ -74,9 +74,9 @@ namespace UnityEngine
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
 
-		public void LookAt(Vector3 worldPosition)
+		public void LookAt(Vector3 target)
 		{
-			Vector3 d = worldPosition - position;
+			Vector3 d = target - position;
 			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, Vector3.up);
 		}
 
