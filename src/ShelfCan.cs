@@ -23,11 +23,6 @@ public class ShelfCan : MonoBehaviour
 	protected bool m_bOnShelf;
 	protected bool m_bFalling;
 
-	// The path, read every frame while on the shelf.
-	protected virtual Vector3 StartPoint { get { return m_vStart; } }
-	protected virtual Vector3 EndPoint { get { return m_vEnd; } }
-	protected virtual float Velocity { get { return m_fVelocity; } }
-
 	// Whether a ball hitting it now counts.
 	protected virtual bool CanBeHit { get { return m_bOnShelf; } }
 
@@ -80,9 +75,9 @@ public class ShelfCan : MonoBehaviour
 	{
 		if (m_bOnShelf)
 		{
-			Vector3 vPath = EndPoint - StartPoint;
-			m_fDist += Velocity * Time.deltaTime;
-			transform.position = StartPoint + vPath.normalized * Mathf.Min(m_fDist, vPath.magnitude);
+			Vector3 vPath = m_vEnd - m_vStart;
+			m_fDist += m_fVelocity * Time.deltaTime;
+			transform.position = m_vStart + vPath.normalized * Mathf.Min(m_fDist, vPath.magnitude);
 			if (m_fDist >= vPath.magnitude)
 				EvGone();
 		}

@@ -17,10 +17,6 @@ public class TimeCan : ShelfCan
 
 	public bool IsActive { get { return m_bOnShelf || m_bFalling; } }
 
-	protected override Vector3 StartPoint { get { return _StartPoint.position; } }
-	protected override Vector3 EndPoint { get { return _EndPoint.position; } }
-	protected override float Velocity { get { return _Velocity; } }
-
 	public void Activate()
 	{
 		StartSliding(_StartPoint.position, _EndPoint.position, _Velocity);
