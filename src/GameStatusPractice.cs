@@ -442,7 +442,7 @@ public class GameStatusPractice : MonoBehaviour
   public void UpdateBonus()
   {
     // At multiplier 1 the badge is hidden. The animation plays only when the shown value changes.
-    if ((Bonus == 1) && (!BonusZnaczek.active))
+    if (Bonus == 1)
     {
       BonusZnaczek.SetActiveRecursively(false);
       BonusText.text = System.String.Empty;

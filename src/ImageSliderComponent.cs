@@ -255,7 +255,7 @@ public class ImageSliderComponent : MonoBehaviour
 			Vector3 vDiff = coCam.ScreenToWorldPoint(vPos) - coCam.ScreenToWorldPoint(m_vPrevPos);
 			m_vPrevPos = vPos;
 
-            float fPrevPos = m_fDestPos;
+            float fPrevPos = m_fCurrentPos;
             m_fDestPos -= vDiff.x;
 			m_fDestPos = Mathf.Clamp(m_fDestPos, -_ExtraWidth, m_fMaxPos);
 			// Current position eases toward the finger target; with speed 15 at 1/60 s it covers a
@@ -270,6 +270,9 @@ public class ImageSliderComponent : MonoBehaviour
 
 	public void EvEndDrag(Vector3 vPos)
 	{
+		// Only a drag that EvStartDrag accepted is ended, so a show or hide animation runs on.
+		if(m_eState != EState.DRAG)
+			return;
 		m_eState = EState.MOVING;
 		float fDiff = m_fCurrentPos - m_fStartDragPos;
 		// A short flick (within _SwitchPageTimeSensivity seconds) advances one page from the page

@@ -538,11 +538,11 @@ public class TGameCenterWrapper : TSingleton<TGameCenterWrapper>
 	void SaveCashedLeaderboards()
 	{
 		int nNumCashedLeaderboards = m_vCashedLeaderboards.Count;
-		// With an empty cache nothing is written. The count was already zeroed at load, so an
-		// empty cache persists correctly.
+		// The count is written even for an empty cache, so scores confirmed since an earlier
+		// pause are not reloaded and sent again at the next start.
+		TemplateValsanix.PlayerPrefsWrapper.SetIntSecure( "NumCashedLeaderboard", nNumCashedLeaderboards );
 		if( nNumCashedLeaderboards > 0 )
 		{
-			TemplateValsanix.PlayerPrefsWrapper.SetIntSecure( "NumCashedLeaderboard", nNumCashedLeaderboards );
 			int nItterator = 0;
 			var vCashedLeaderboardEnum = m_vCashedLeaderboards.GetEnumerator();
 			while( vCashedLeaderboardEnum.MoveNext() )
@@ -627,10 +627,10 @@ public class TGameCenterWrapper : TSingleton<TGameCenterWrapper>
 	void SaveCashedAchievements()
 	{
 		int nNumCacheAchievements = m_vCashedAchievements.Count;
+		TemplateValsanix.PlayerPrefsWrapper.SetIntSecure( "NumCashedAchievements", nNumCacheAchievements );
 		if( nNumCacheAchievements > 0 )
 		{
 			var vEnum = m_vCashedAchievements.GetEnumerator();
-			TemplateValsanix.PlayerPrefsWrapper.SetIntSecure( "NumCashedAchievements", nNumCacheAchievements );
 			int nItterator = 0;
 			while( vEnum.MoveNext() )
 			{
@@ -936,12 +936,14 @@ public class TGameCenterWrapper : TSingleton<TGameCenterWrapper>
 	void AddFriendToBeat( GPGScore score, string strLeaderboard )
 	{
 		GCFriend cFriendToBeat = null;
+		string strPrevAvatarPath = null;
 		
 		for( int nFTBIndex = 0; nFTBIndex < m_vFriendsToBeat.Count; ++ nFTBIndex )
 		{
 			if( m_vFriendsToBeat[ nFTBIndex ]._Id == score.playerId )
 			{
 				cFriendToBeat = m_vFriendsToBeat[ nFTBIndex ];
+				strPrevAvatarPath = cFriendToBeat._AvatarPath;
 				m_vFriendsToBeat[ nFTBIndex ].Init( score, strLeaderboard );
 				break;
 			}
@@ -953,7 +955,7 @@ public class TGameCenterWrapper : TSingleton<TGameCenterWrapper>
 			IDToolkit.singleton.loadAvatar( score.avatarUrl );
 
 		}
-		else if( cFriendToBeat._AvatarPath != score.avatarUrl )
+		else if( strPrevAvatarPath != score.avatarUrl )
 		{
 			cFriendToBeat._AvatarPath = score.avatarUrl;
 			IDToolkit.singleton.loadAvatar( score.avatarUrl );
@@ -997,10 +999,6 @@ public class TGameCenterWrapper : TSingleton<TGameCenterWrapper>
 				{
 					EventRetrieveFriendsToBeatFinished( m_strRetrieveCategoryFriendToBeat, m_vFriendsToBeat );
 				}
-				// The category is cleared before the generic scores event and the player-ID lookup
-				// below. When a friends-to-beat request was pending, those GCFriend objects get an
-				// empty category.
-				m_strRetrieveCategoryFriendToBeat = string.Empty;
 			}
 
 			if( EventRetrieveFriendsScoresFinished != null )
@@ -1028,6 +1026,9 @@ public class TGameCenterWrapper : TSingleton<TGameCenterWrapper>
 				}
 
 			}
+			// The category is cleared only after the scores and player-ID events, so their
+			// GCFriend objects carry the leaderboard of a pending friends-to-beat request.
+			m_strRetrieveCategoryFriendToBeat = string.Empty;
 		}
 	}
 

@@ -23,7 +23,7 @@ public class TitleShadow : MonoBehaviour
 		Vector3 vec = transform.position;
 		// Height above 5.02 mapped to 0..1 over 30 units: at y = 20.02, even = 0.5 and the shadow
 		// moves 5 units in x.
-		float even = Mathf.Clamp(5.02f-vec.y, 0f, 30f)/30f;
+		float even = Mathf.Clamp(vec.y-5.02f, 0f, 30f)/30f;
 		
 		vec.y = 5.02f;
 		vec.x += even * 10f;

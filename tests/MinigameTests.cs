@@ -105,6 +105,25 @@ public class MinigameTests
 	}
 
 	[Fact]
+	public void TheAdvertSliderEndsNoDragItRefused()
+	{
+		Device.Start("English");
+		Device.Command("wait 3");
+		Application.LoadLevel(5);
+		Device.Command("wait 0.1");
+		ImageSliderComponent slider = ((DialogGameAdvertise)Object.FindObjectOfType(typeof(DialogGameAdvertise)))._Slider;
+		// Sliding in, then hidden after Play: a drag end then neither cuts the slide nor brings the pages back.
+		slider.EvEndDrag(Vector3.zero);
+		Assert.False(slider.CanDrag);
+		Device.Command("wait 1");
+		Device.Command("tap 0.5 0.3");
+		Device.Command("wait 1");
+		slider.EvEndDrag(Vector3.zero);
+		Assert.False(slider.Enable);
+		Assert.All(slider._Images, i => Assert.False(i.gameObject.activeSelf));
+	}
+
+	[Fact]
 	public void LettersInOrderScoreByPositionAndAddSecondsAWrongOneRestartsTheWord()
 	{
 		Play();

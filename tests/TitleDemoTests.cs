@@ -13,7 +13,7 @@ public class TitleDemoTests
 			GameObject cans = Host.Prefab("Puszki");
 			GameObject can = new GameObject("Can");
 			can.transform.parent = cans.transform;
-			can.transform.localPosition = new Vector3(1, 2.02f, 0);
+			can.transform.localPosition = new Vector3(1, 8.02f, 0);
 			can.AddComponent<TitleShadow>().shadow = Host.Prefab("Shadow");
 			ts = Scenes.Make("Title", Vector3.zero).AddComponent<TitleScreen>();
 			ts.Puszki = cans;
