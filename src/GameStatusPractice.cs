@@ -98,7 +98,7 @@ public class GameStatusPractice : MonoBehaviour
     CommonStatus.GameStatus = this;
 
     current_timer = 0;
-    timer = (float)GameTime;
+    timer = GameTime;
     fade = 3.0f;
     fade_dir = -0.15f;
     reload_target = 2;
@@ -182,7 +182,7 @@ public class GameStatusPractice : MonoBehaviour
       {
         current_timer = Mathf.Clamp(Mathf.CeilToInt(timer), 0, 10000);
         // Integer division already floors, e.g. 75 s gives 1 min 15 s.
-        int minut = Mathf.FloorToInt((float)(current_timer / 60));
+        int minut = Mathf.FloorToInt(current_timer / 60);
         int sekund = current_timer - minut * 60;
 
         TimeText.text = String.Format(timertext_org, minut, sekund);
@@ -233,12 +233,12 @@ public class GameStatusPractice : MonoBehaviour
   {
     if (HitBullseye <= 99)
     {
-      TSingleton<TGameCenterWrapper>.singleton.AwardAchievement("CK2_M03", (float)HitBullseye);
+      TSingleton<TGameCenterWrapper>.singleton.AwardAchievement("CK2_M03", HitBullseye);
     }
 
     if (HitBullseye <= 495)
     {
-      TSingleton<TGameCenterWrapper>.singleton.AwardAchievement("CK2_H02", (float)(HitBullseye / 5.0f));
+      TSingleton<TGameCenterWrapper>.singleton.AwardAchievement("CK2_H02", HitBullseye / 5.0f);
     }
     if (TSingleton<TGameCenterWrapper>.singleton != null)
     {

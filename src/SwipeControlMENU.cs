@@ -187,7 +187,7 @@ public class SwipeControlMENU : MonoBehaviour
 				dir.z = 1f;
 				dir.Normalize();
 
-				predkosc = (float)Sila*MnoznikPredkosci + PredkoscMinimalna;
+				predkosc = Sila*MnoznikPredkosci + PredkoscMinimalna;
 				
 				predkosc = Mathf.Clamp(predkosc, PredkoscMinimalna, 200f);
 

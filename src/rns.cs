@@ -149,7 +149,7 @@ public class RNS : MonoBehaviour
       remainder /= m_Nodes[segment].distance;
 
       Vector4 a = new Vector4(remainder * remainder * remainder, remainder * remainder, remainder, 1);
-      Vector4 v = (Vector4)(m_Nodes[segment].m * a);
+      Vector4 v = m_Nodes[segment].m * a;
 
       return (Vector3)v;
     }
