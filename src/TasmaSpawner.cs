@@ -69,8 +69,6 @@ public class TasmaSpawner : MonoBehaviour {
 
 		if (timer<0) {
 			timer=Random.Range (MinSpawnDelay,MaxSpawnDelay);
-			GameObject spawned=null;
-			GameObject plat=null;
 			// With timer at zero the spawn is retried next frame until the spawn point frees up.
 			if (SpawnPoints1.busy) {
 				timer=0;
@@ -82,9 +80,9 @@ public class TasmaSpawner : MonoBehaviour {
 				// The chance is a percentage, e.g. 25 gives a 0.25 roll threshold.
 				if (Random.value<=PrawdopodobienstwoBonusa/100) {
 				// The integer Random.Range excludes the maximum, so every bonus prefab can be chosen.
-				spawned=(GameObject)Instantiate(RandomCanPrefabs[Random.Range(0,RandomCanPrefabs.Length)],SpawnPoints2.transform.position,q);
+				Instantiate(RandomCanPrefabs[Random.Range(0,RandomCanPrefabs.Length)],SpawnPoints2.transform.position,q);
 				} else
-				spawned=(GameObject)Instantiate(NormalCanPrefab,SpawnPoints2.transform.position,q);
+				Instantiate(NormalCanPrefab,SpawnPoints2.transform.position,q);
 
 			}
 		
