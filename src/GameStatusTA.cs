@@ -256,19 +256,19 @@ public class GameStatusTA : MonoBehaviour {
 	/// <summary>
 	/// Only multipliers 2 and 4 tint the light; any other value still applies for 5 seconds.
 	/// </summary>
-	public void Bonus(int multiplayer) {
-		BonusMultipler=multiplayer;
+	public void Bonus(int multiplier) {
+		BonusMultipler=multiplier;
 		bonus_timer=5;
 		BonusIcon.SetActiveRecursively(true);
 		BonusIcon.animation.Play();
-		BonusText.text=multiplayer.ToString();
-		if (multiplayer==2) {
+		BonusText.text=multiplier.ToString();
+		if (multiplier==2) {
 			  
 		  light_color_target=LightBonus2X;
 		  light_change_timer=5;
 		  
 		}
-		if (multiplayer==4) {
+		if (multiplier==4) {
 			  
 			  light_color_target=LightBonus4X;
 			  light_change_timer=5;

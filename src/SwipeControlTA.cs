@@ -80,9 +80,9 @@ public class SwipeControlTA : MonoBehaviour {
 			 if (collider.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition),out hit_r,10)) {
 
 				KulkaNaBlacie.Move(hit_r.point);
-				Vector3 puszka_pos=armata_orginal;
-				puszka_pos.x=hit_r.point.x;
-				transform.position=puszka_pos;
+				Vector3 pos=armata_orginal;
+				pos.x=hit_r.point.x;
+				transform.position=pos;
 				finger_start=m_down;
 				m_down.y=-0.4f;
 				timer=Time.time;
@@ -102,16 +102,16 @@ public class SwipeControlTA : MonoBehaviour {
 
 			Sila=Vector3.Distance(finger_start,finger_end);
 
-			float org_sile=m_up.y-0.2f;
+			float strzal_gora=m_up.y-0.2f;
 
 			// Shorter time since leaving the launcher means more power: 0.2 s or less gives 1, 1.2
 			// s or more gives 0.
 			Sila=Time.time-timer;
 			Sila=1-(Mathf.Clamp(Sila,0.2f,1.2f)-0.2f)/1;
 
-			float o_sila=(transform.position.x-armata_orginal.x)*0.09f;
+			float strzal_lewoprawo=(transform.position.x-armata_orginal.x)*0.09f;
 
-			dir.x=o_sila-Kierunek1.x*MnoznikPrawoLewoStrzalu;
+			dir.x=strzal_lewoprawo-Kierunek1.x*MnoznikPrawoLewoStrzalu;
 			dir.y=0;
 			dir.z=1;
 
@@ -121,12 +121,12 @@ public class SwipeControlTA : MonoBehaviour {
 			predkosc=Mathf.Clamp(predkosc,PredkoscMinimalna,200);
 			float gora=0;
 			
-			org_sile-=0.1f;
+			strzal_gora-=0.1f;
 			gora=Converter.Evaluate(predkosc);
 				
 				// Releasing higher on screen adds up to 13.5 degrees of lift on top of the curve
 				// value.
-				gora+=Mathf.Clamp(org_sile,0,0.8f)/0.8f*13.5f;
+				gora+=Mathf.Clamp(strzal_gora,0,0.8f)/0.8f*13.5f;
 
 			dir=Quaternion.AngleAxis(-gora,Vector3.right)*dir;
 

@@ -53,8 +53,8 @@ public class TasmaSpawner : MonoBehaviour {
 			// overlap them.
 			Collider[] found_colliders=Physics.OverlapSphere(SpawnPoints1.transform.position+Vector3.up*2,3f);
 			foreach (Collider col in found_colliders) {
-					Puszka puszchond=col.gameObject.GetComponent<Puszka>();
-					if (puszchond) GameStatusTA.instance.UnregisterPuszka(puszchond.gameObject);
+					Puszka puszka=col.gameObject.GetComponent<Puszka>();
+					if (puszka) GameStatusTA.instance.UnregisterPuszka(puszka.gameObject);
 			}
 
 				timer2=8;
