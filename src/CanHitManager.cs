@@ -200,7 +200,7 @@ public class CanHitManager : MonoBehaviour
 				if (m_nIndexRandom[m_nCurrRandomIndex] == m_nCurrentLetter)
 				{
 					m_nCurrRandomIndex++;
-					if (m_nCurrRandomIndex >= 3)
+					if (m_nCurrRandomIndex >= m_nIndexRandom.Length)
 						m_nCurrRandomIndex = 0;
 				}
 			}
@@ -218,7 +218,7 @@ public class CanHitManager : MonoBehaviour
 	{
 		ActivateCanOnShelf(fVelocity, nShelfIndex, m_nIndexRandom[m_nCurrRandomIndex]);
 		m_nCurrRandomIndex++;
-		if (m_nCurrRandomIndex >= 3)
+		if (m_nCurrRandomIndex >= m_nIndexRandom.Length)
 			m_nCurrRandomIndex = 0;
 	}
 	private void ActivateCanOnShelf(float fVelocity, int nShelfIndex, int nStringIndex)
@@ -255,7 +255,7 @@ public class CanHitManager : MonoBehaviour
 	private void SetCharRandomIndex(int nStartIndex)
 	{
 		m_nCurrRandomIndex = 0;
-		for (int i = 0; i < 3; ++i)
+		for (int i = 0; i < m_nIndexRandom.Length; ++i)
 		{
 			if (nStartIndex >= _StringToHit.Length)
 				nStartIndex = 0;
