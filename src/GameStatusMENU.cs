@@ -53,7 +53,7 @@ public class GameStatusMENU : MonoBehaviour
 	// czy mozna uzytkownikowi wyswietlics guzik
 	bool new_news_flag;
 	/// <summary>
-	/// Set to -1 and never read in the shown code.
+	/// Set to -1 and never read.
 	/// </summary>
 	int new_news = -1;
 

@@ -142,7 +142,7 @@ public class SwipeControlMENU : MonoBehaviour
 					// resetting; the swipe counts from where it leaves the pad.
 					finger_start = curr_pos;
 					
-					// This change is overwritten by the next line and never reaches finger_end.
+					// finger_end below takes this height too; only the swipe's x sets the aim.
 					curr_pos.y = -0.4f;
 					timer = Time.time;
 				}
