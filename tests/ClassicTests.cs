@@ -1,4 +1,4 @@
-// J7, the classic mode's status (scene 3): started by the menu's Normal block, its can killer removes cans only.
+// The classic mode's status (scene 3): started by the menu's Normal block, its can killer removes cans only.
 using System.Globalization;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The small components (J12 GUI quad and icons, J13 spline, J14, J15 Mac trackpad bridge), each set up on its own.
+// The small components, each set up on its own: GUI quad and icons, spline, music keeper, counters, preloader, spawn point, target, Mac trackpad bridge.
 using System;
 using UnityEngine;
 using Xunit;

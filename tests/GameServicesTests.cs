@@ -1,4 +1,4 @@
-// J11: the game services wrapper (TGameCenterWrapper) on the Play Games stand-in, from the example's scenes.
+// The game services wrapper (TGameCenterWrapper) on the Play Games stand-in, from the example's scenes.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Localization (J10): the device language and hotkeys in the example's menu, the label rules, the table helpers and editor commands.
+// Localization: the device language and hotkeys in the example's menu, the label rules, the table helpers and editor commands.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J8, the letter-can minigame (scene 5): the run from the menu, and the letter, multiplier, slow-motion, pause and end rules.
+// The letter-can minigame (scene 5): the run from the menu, and the letter, multiplier, slow-motion, pause and end rules.
 using System;
 using System.Globalization;
 using System.Linq;

@@ -1,4 +1,4 @@
-// J6, the time attack (scene 4): a round started from the menu, and the rules of its score, bonus cans and spawner.
+// The time attack (scene 4): a round started from the menu, and the rules of its score, bonus cans and spawner.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The title demo (J9): TitleScreen and TitleShadow, set up as a scene of their own for the test only.
+// The title demo: TitleScreen and TitleShadow, set up as a scene of their own for the test only.
 using UnityEngine;
 using Xunit;
 
