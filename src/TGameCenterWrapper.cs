@@ -957,7 +957,6 @@ public class TGameCenterWrapper : TSingleton<TGameCenterWrapper>
 		}
 		else if( strPrevAvatarPath != score.avatarUrl )
 		{
-			cFriendToBeat._AvatarPath = score.avatarUrl;
 			IDToolkit.singleton.loadAvatar( score.avatarUrl );
 		}
 	}
